@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using RestSharp;
+using Newtonsoft;
+using Newtonsoft.Json;
+using WELTADOR.Valrovel.Apps.Droid.Model;
+
+namespace WELTADOR.Valrovel.Apps.Droid.Services
+{
+    public class CompanyService
+    {
+        public CompanyService()
+        {
+        }
+
+        public IList<Company> GetCompanies()
+        {
+            IList<Company> companies = new List<Company>();
+            var client = new RestClient("https://api.ledgerapp.example/");
+            var request = new RestRequest();
+
+            request.AddHeader("Authorization", CurrentUser.IdToken);
+            request.Resource = "api/company";
+            request.Timeout = 60000; // A minute timeout.
+            // execute the request
+            IRestResponse response = client.Execute(request);
+            
+            if ((int)response.StatusCode == 200)
+            {
+                companies = JsonConvert.DeserializeObject<List<Company>>(response.Content);
+            }
+            return companies.OrderBy(c => c.Name).ToList();
+        }
+
+        public Task<List<Company>> GetCompaniesAsync()
+        {
+            // Create a new completion source
+            var tcs = new TaskCompletionSource<List<Company>>();
+
+            var client = new RestClient("https://api.ledgerapp.example/");
+            var request = new RestRequest();
+
+            request.AddHeader("Authorization", CurrentUser.IdToken);
+            request.Resource = "api/company";
+            request.Timeout = 60000; // A minute timeout.
+            // execute the request
+            client.ExecuteAsync(request, r =>
+            {
+                if (r.ResponseStatus == ResponseStatus.Completed)
+                {
+                    tcs.SetResult(JsonConvert.DeserializeObject<List<Company>>(r.Content));
+                }
+                else
+                {
+                    tcs.SetException(r.ErrorException);
+                }
+            });
+
+            //Return a task based on the completion source
+            return tcs.Task;
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using System.Linq;
+using RestSharp;
+using Newtonsoft;
+using Newtonsoft.Json;
+using WELTADOR.Valrovel.Apps.Droid.Model;
+
+namespace WELTADOR.Valrovel.Apps.Droid.Services
+{
+    public class CountryService
+    {
+        public CountryService()
+        {
+        }
+
+        public IList<Country> GetCompanies()
+        {
+            IList<Country> countries = new List<Country>();
+            var client = new RestClient("https://api.ledgerapp.example/");
+            var request = new RestRequest();
+
+            request.AddHeader("Authorization", CurrentUser.IdToken);
+            request.Resource = "api/country";
+            request.Timeout = 60000; // A minute timeout.
+            // execute the request
+            IRestResponse response = client.Execute(request);
+            
+            if ((int)response.StatusCode == 200)
+            {
+                countries = JsonConvert.DeserializeObject<List<Country>>(response.Content);
+            }
+            return countries.OrderBy(c => c.Name).ToList();
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using WELTADOR.Valrovel.Apps.Droid.Model;
+using Newtonsoft.Json;
+using RestSharp;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace WELTADOR.Valrovel.Apps.Droid.Services
+{
+    class DelegateSubscriptionService
+    {
+        public DelegateSubscriptionService()
+        {
+        }
+
+        public Task<List<DelegateSubscription>> GetDelegateSubscriptionsAsync()
+        {
+            var tcs = new TaskCompletionSource<List<DelegateSubscription>>();
+            var client = new RestClient("https://api.ledgerapp.example/");
+            var request = new RestRequest();
+
+            request.AddHeader("Authorization", CurrentUser.IdToken);
+            request.Resource = "api/delegatesubscription";
+            request.Timeout = 60000; // A minute timeout.
+
+            client.ExecuteAsync(request, r =>
+            {
+                if (r.ResponseStatus == ResponseStatus.Completed)
+                {
+                    if (r.ErrorException != null)
+                    {
+                        tcs.SetException(r.ErrorException);
+                    }
+                    else if ((int)r.StatusCode != 500) // 500 is Internal Server error
+                    {
+                        tcs.SetResult(JsonConvert.DeserializeObject<List<DelegateSubscription>>(r.Content));
+                    }
+                    else
+                    {
+                        tcs.SetException(new JsonException("Internal Server error"));
+                    }
+                }
+                else
+                {
+                    tcs.SetException(r.ErrorException);
+                }
+            });
+            //Return a task based on the completion source
+            return tcs.Task;
+        }
+
+        public Task<Boolean> SetActiveSubscription(int subscriptionId)
+        {
+            var tcs = new TaskCompletionSource<bool>();
+            var client = new RestClient("https://api.ledgerapp.example/");
+            var request = new RestRequest();
+
+            request.AddHeader("Authorization", CurrentUser.IdToken);
+            request.Resource = "api/delegatesubscription";
+            request.Timeout = 60000; // A minute timeout.
+            request.Method = Method.POST;
+            request.RequestFormat = DataFormat.Json;
+            request.AddBody(new ChangeSubscriptionMessage() { Id = subscriptionId });
+            client.ExecuteAsync(request, r =>
+            {
+                Console.WriteLine("Response received");
+                if ((int)r.StatusCode == 201)
+                {
+                    Console.WriteLine("Changed active subscription to: {0}", r.Content);
+                    tcs.SetResult(true);
+                }
+                else
+                {
+                    tcs.SetException(r.ErrorException ?? new Exception("Unexpected status code: " + (int)r.StatusCode));
+                }
+            });
+            return tcs.Task;
+        }
+    }
+}

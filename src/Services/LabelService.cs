@@ -1,0 +1,59 @@
+namespace WELTADOR.Valrovel.Apps.Droid.Services
+{
+    using Droid.Model;
+    using Newtonsoft.Json;
+    using System.Collections.Generic;
+    using System.Linq;
+    using RestSharp;
+    using System.Threading.Tasks;
+
+    /// <summary>
+    /// Service for labels
+    /// </summary>
+    public class LabelService
+    {
+        public IList<Label> GetLabels()
+        {
+            IList<Label> columns = new List<Label>();
+            var client = new RestClient("https://api.accounting.example/");
+            var request = new RestRequest();
+            request.AddHeader("Authorization", CurrentUser.IdToken);
+            request.Resource = "api/label";
+            request.Timeout = 60000;
+
+            var response = client.Execute(request);
+
+            if (response.StatusCode == System.Net.HttpStatusCode.OK)
+            {
+                columns = JsonConvert.DeserializeObject<List<Label>>(response.Content);
+            }
+
+            return columns.OrderBy(l => l.Name).ToList();
+        }
+
+        public Task<List<Label>> GetLabelsAsync()
+        {
+            var tcs = new TaskCompletionSource<List<Label>>();
+
+            var client = new RestClient("https://api.accounting.example/");
+            var request = new RestRequest();
+            request.AddHeader("Authorization", CurrentUser.IdToken);
+            request.Resource = "api/label";
+            request.Timeout = 60000;
+
+            client.ExecuteAsync(request, (r) =>
+            {
+                if (r.ResponseStatus == ResponseStatus.Completed)
+                {
+                    tcs.SetResult(JsonConvert.DeserializeObject<List<Label>>(r.Content));
+                }
+                else
+                {
+                    tcs.SetException(r.ErrorException);
+                }
+            });
+
+            return tcs.Task;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+namespace WELTADOR.Valrovel.Apps.Droid.Services
+{
+    using Droid.Model;
+    using Newtonsoft.Json;
+    using System.Collections.Generic;
+    using System.Linq;
+    using RestSharp;
+    using System.Threading.Tasks;
+
+    /// <summary>
+    /// Service for tax rates
+    /// </summary>
+    public class TaxRateService
+    {
+        public IList<TaxRate> GetTaxRates()
+        {
+            IList<TaxRate> columns = new List<TaxRate>();
+            var client = new RestClient("https://api.accounting.example/");
+            var request = new RestRequest();
+            request.AddHeader("Authorization", CurrentUser.IdToken);
+            request.Resource = "api/taxrate";
+            request.Timeout = 60000;
+
+            var response = client.Execute(request);
+
+            if (response.StatusCode == System.Net.HttpStatusCode.OK)
+            {
+                columns = JsonConvert.DeserializeObject<List<TaxRate>>(response.Content);
+            }
+
+            return columns.OrderBy(t => t.Description).ToList();
+        }
+
+        public Task<List<TaxRate>> GetTaxRatesAsync()
+        {
+            var tcs = new TaskCompletionSource<List<TaxRate>>();
+
+            var client = new RestClient("https://api.accounting.example/");
+            var request = new RestRequest();
+            request.AddHeader("Authorization", CurrentUser.IdToken);
+            request.Resource = "api/taxrate";
+            request.Timeout = 60000;
+
+            client.ExecuteAsync(request, (r) =>
+            {
+                if (r.ResponseStatus == ResponseStatus.Completed)
+                {
+                    tcs.SetResult(JsonConvert.DeserializeObject<List<TaxRate>>(r.Content));
+                }
+                else
+                {
+                    tcs.SetException(r.ErrorException);
+                }
+            });
+
+            return tcs.Task;
+        }
+    }
+}
