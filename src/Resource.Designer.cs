@@ -189,6 +189,9 @@ namespace WELTADOR.Valrovel.Apps.Droid {
 			// aapt resource value: 0x7f070010
 			public const int PageHeaderText = 2131165200;
 			
+			// aapt resource value: 0x7f070034
+			public const int amountEditText = 2131165236;
+			
 			// aapt resource value: 0x7f070033
 			public const int apps_fragment_list = 2131165235;
 			
@@ -197,6 +200,27 @@ namespace WELTADOR.Valrovel.Apps.Droid {
 			
 			// aapt resource value: 0x7f07000d
 			public const int bedragTextView = 2131165197;
+			
+			// aapt resource value: 0x7f070035
+			public const int btnFacebook = 2131165237;
+			
+			// aapt resource value: 0x7f070036
+			public const int btnGoogle = 2131165238;
+			
+			// aapt resource value: 0x7f070037
+			public const int btnLinkedIn = 2131165239;
+			
+			// aapt resource value: 0x7f070038
+			public const int btnLogin = 2131165240;
+			
+			// aapt resource value: 0x7f070039
+			public const int btnUpload = 2131165241;
+			
+			// aapt resource value: 0x7f07003a
+			public const int btnWindowsLive = 2131165242;
+			
+			// aapt resource value: 0x7f07003b
+			public const int btwTarief = 2131165243;
 			
 			// aapt resource value: 0x7f070027
 			public const int buttonAddContact = 2131165223;
@@ -237,6 +261,9 @@ namespace WELTADOR.Valrovel.Apps.Droid {
 			// aapt resource value: 0x7f07002e
 			public const int checkBoxRememberMe = 2131165230;
 			
+			// aapt resource value: 0x7f07003c
+			public const int chkOnthoud = 2131165244;
+			
 			// aapt resource value: 0x7f070007
 			public const int cityValue = 2131165191;
 			
@@ -269,6 +296,18 @@ namespace WELTADOR.Valrovel.Apps.Droid {
 			
 			// aapt resource value: 0x7f070032
 			public const int imageView1 = 2131165234;
+			
+			// aapt resource value: 0x7f07003d
+			public const int invoiceNumberEditText = 2131165245;
+			
+			// aapt resource value: 0x7f07003e
+			public const int item_header = 2131165246;
+			
+			// aapt resource value: 0x7f07003f
+			public const int item_status = 2131165247;
+			
+			// aapt resource value: 0x7f070040
+			public const int item_subtitle = 2131165248;
 			
 			// aapt resource value: 0x7f070024
 			public const int labelAmount = 2131165220;
@@ -315,8 +354,20 @@ namespace WELTADOR.Valrovel.Apps.Droid {
 			// aapt resource value: 0x7f07002d
 			public const int passwordField = 2131165229;
 			
+			// aapt resource value: 0x7f070041
+			public const int purchaseListView = 2131165249;
+			
+			// aapt resource value: 0x7f070042
+			public const int searchCompanyButton = 2131165250;
+			
+			// aapt resource value: 0x7f070043
+			public const int searchCompanyEditText = 2131165251;
+			
 			// aapt resource value: 0x7f070002
 			public const int streetValue = 2131165186;
+			
+			// aapt resource value: 0x7f070044
+			public const int subscriptionLabel = 2131165252;
 			
 			// aapt resource value: 0x7f070009
 			public const int subscriptionTextView = 2131165193;
@@ -332,6 +383,12 @@ namespace WELTADOR.Valrovel.Apps.Droid {
 			
 			// aapt resource value: 0x7f070015
 			public const int textViewStap2 = 2131165205;
+			
+			// aapt resource value: 0x7f070045
+			public const int txtEmail = 2131165253;
+			
+			// aapt resource value: 0x7f070046
+			public const int txtPassword = 2131165254;
 			
 			// aapt resource value: 0x7f070006
 			public const int zipCodeValue = 2131165190;
@@ -355,8 +412,20 @@ namespace WELTADOR.Valrovel.Apps.Droid {
 			// aapt resource value: 0x7f030002
 			public const int AddPurchase = 2130903042;
 			
+			// aapt resource value: 0x7f030008
+			public const int AddPurchaseActivity = 2130903048;
+			
+			// aapt resource value: 0x7f030009
+			public const int AddPurchaseMenuItem = 2130903049;
+			
+			// aapt resource value: 0x7f03000a
+			public const int CompanyListActivity = 2130903050;
+			
 			// aapt resource value: 0x7f030003
 			public const int ContactsListView = 2130903043;
+			
+			// aapt resource value: 0x7f03000b
+			public const int Login = 2130903051;
 			
 			// aapt resource value: 0x7f030004
 			public const int Main = 2130903044;

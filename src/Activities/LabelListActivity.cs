@@ -20,6 +20,7 @@ using Android.OS;
 using WELTADOR.Valrovel.Apps.Droid.Services;
 using WELTADOR.Valrovel.Apps.Droid.Model;
 using WELTADOR.Valrovel.Apps.Droid.Constants;
+using WELTADOR.Valrovel.Apps.Droid.CustomControls;
 using Android.Preferences;
 
 namespace WELTADOR.Valrovel.Apps.Droid.Activities

@@ -1,0 +1,108 @@
+using Android;
+using SkiaSharp;
+
+using WELTADOR.Valrovel.Apps.Droid.Constants;
+using WELTADOR.Valrovel.Apps.Droid.Model;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Valrovel.Tests
+{
+    /// <summary>
+    /// A test drives the app on its own Device, with its own data folder, as a user would.
+    /// </summary>
+    public abstract class AppTest : IDisposable
+    {
+        protected const string Jan = "jan@example.nl";
+        private readonly string _folder = Directory.CreateTempSubdirectory("valrovel-test").FullName;
+
+        protected AppTest()
+        {
+            UploadConstant.Company = null;
+            UploadConstant.Label = null;
+            UploadConstant.TaxRate = null;
+            CurrentUser.IdToken = null;
+            CurrentUser.Subscription = null;
+        }
+
+        protected Device Phone { get; private set; }
+
+        /// <summary>
+        /// Starts the app on a new device with this test's data folder; again, it is a restart.
+        /// </summary>
+        protected void Launch()
+        {
+            Phone = new Device(_folder);
+            Phone.Start(typeof(WELTADOR.Valrovel.Apps.Droid.Resource).Assembly);
+        }
+
+        protected void Do(params string[] commands)
+        {
+            foreach (var command in commands)
+            {
+                Phone.Run(command);
+            }
+        }
+
+        protected void SignIn(string email, bool remember = false)
+        {
+            Launch();
+            Do("type txtEmail " + email, "type txtPassword geheim");
+            if (remember)
+            {
+                Do("check chkOnthoud");
+            }
+            Do("tap btnLogin", "wait == Administraties");
+        }
+
+        /// <summary>
+        /// Signs in as Jan and picks the administration "Administratie Kok".
+        /// </summary>
+        protected void OpenPurchase(bool remember = false)
+        {
+            SignIn(Jan, remember);
+            Do("wait Van Dijk Advies", "row 0", "wait subscriptionLabel: Administratie Kok");
+        }
+
+        /// <summary>
+        /// Waits for the text, then taps the list row that shows it.
+        /// </summary>
+        protected void TapRow(string text)
+        {
+            Do("wait " + text);
+            var row = Phone.Screen().Split('\n').First(l => l.StartsWith("  ") && l.Contains(": " + text));
+            Do("row " + row.Trim().Split(':')[0]);
+        }
+
+        protected string[] Rows()
+        {
+            return Phone.Screen().Split('\n').Where(l => l.StartsWith("  ")).Select(l => l.Substring(l.IndexOf(": ") + 2).Trim()).ToArray();
+        }
+
+        protected string Preference(string key)
+        {
+            return Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(Phone.Top).GetString(key, null);
+        }
+
+        protected string Picture(int width, int height)
+        {
+            var file = Path.Combine(_folder, "bon-" + width + "x" + height + ".jpg");
+            using (var bitmap = new SKBitmap(width, height))
+            using (var canvas = new SKCanvas(bitmap))
+            {
+                canvas.Clear(SKColors.Orange);
+                using (var data = SKImage.FromBitmap(bitmap).Encode(SKEncodedImageFormat.Jpeg, 90))
+                {
+                    File.WriteAllBytes(file, data.ToArray());
+                }
+            }
+            return file;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+    }
+}
