@@ -1,5 +1,9 @@
 using Android;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using SkiaSharp;
+using Valrovel.Api;
 
 using WELTADOR.Valrovel.Apps.Droid.Constants;
 using WELTADOR.Valrovel.Apps.Droid.Model;
@@ -10,15 +14,47 @@ using Xunit;
 namespace Valrovel.Tests
 {
     /// <summary>
+    /// Starts the back-end stand-in in-process on a free port of 127.0.0.1 and points the app at it
+    /// before any app code runs.
+    /// </summary>
+    public sealed class BackEndFixture : IDisposable
+    {
+        public BackEndFixture()
+        {
+            Api = Program.Create(new[] { "--urls", "http://127.0.0.1:0" });
+            Api.Start();
+            Url = Api.Urls.First() + "/";
+            Environment.SetEnvironmentVariable("VALROVEL_API_URL", Url);
+            BackEnd = Api.Services.GetRequiredService<BackEnd>();
+        }
+
+        public WebApplication Api { get; }
+        public string Url { get; }
+        public BackEnd BackEnd { get; }
+
+        public void Dispose()
+        {
+            Api.StopAsync().Wait();
+        }
+    }
+
+    [CollectionDefinition("app")]
+    public class AppCollection : ICollectionFixture<BackEndFixture>
+    {
+    }
+
+    /// <summary>
     /// A test drives the app on its own Device, with its own data folder, as a user would.
     /// </summary>
+    [Collection("app")]
     public abstract class AppTest : IDisposable
     {
         protected const string Jan = "jan@example.nl";
         private readonly string _folder = Directory.CreateTempSubdirectory("valrovel-test").FullName;
 
-        protected AppTest()
+        protected AppTest(BackEndFixture server)
         {
+            Server = server;
             UploadConstant.Company = null;
             UploadConstant.Label = null;
             UploadConstant.TaxRate = null;
@@ -26,6 +62,7 @@ namespace Valrovel.Tests
             CurrentUser.Subscription = null;
         }
 
+        protected BackEndFixture Server { get; }
         protected Device Phone { get; private set; }
 
         /// <summary>
@@ -100,8 +137,21 @@ namespace Valrovel.Tests
             return file;
         }
 
+        /// <summary>
+        /// A loopback address where nothing listens.
+        /// </summary>
+        protected static string ClosedUrl()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return "http://127.0.0.1:" + port + "/";
+        }
+
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("VALROVEL_API_URL", Server.Url);
             Directory.Delete(_folder, true);
         }
     }

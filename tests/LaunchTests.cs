@@ -6,7 +6,7 @@ namespace Valrovel.Tests
 {
     public class LaunchTests : AppTest
     {
-        public LaunchTests()
+        public LaunchTests(BackEndFixture server) : base(server)
         {
         }
 

@@ -6,6 +6,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
     using Android.OS;
     using Android.Widget;
     using Auth0.SDK;
+    using Droid.Constants;
     using Model;
     using RestSharp;
     using System.Threading.Tasks;
@@ -141,7 +142,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
             if (TryGetSavedAccessToken())
             {
                 _progressDialog = ProgressDialog.Show(this, "Even geduld...", "Automatisch aan het inloggen", true);
-                var client = new RestClient("https://api.accounting.example/");
+                var client = new RestClient(ApiConstants.ApiBaseUrl);
                 var request = new RestRequest();
                 request.AddHeader("Authorization", CurrentUser.IdToken);
                 request.Resource = "api/authorization";

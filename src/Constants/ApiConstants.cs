@@ -1,12 +1,16 @@
 /*
  * Server settings for the service layer: one base address, the relative controller paths, and a
- * default request timeout.
+ * default request timeout. The base address is a setting: the environment variable
+ * VALROVEL_API_URL, else the production address.
  */
 namespace WELTADOR.Valrovel.Apps.Droid.Constants
 {
     public static class ApiConstants
     {
-        public const string ApiBaseUrl = "https://api.ledgerhub.example/";
+        public static string ApiBaseUrl
+        {
+            get { return System.Environment.GetEnvironmentVariable("VALROVEL_API_URL") ?? "https://api.ledgerhub.example/"; }
+        }
 
         /// <summary>
         /// The paths have no leading slash and the base ends with one, so joining them gives

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using RestSharp;
 using Newtonsoft;
 using Newtonsoft.Json;
+using WELTADOR.Valrovel.Apps.Droid.Constants;
 using WELTADOR.Valrovel.Apps.Droid.Model;
 
 namespace WELTADOR.Valrovel.Apps.Droid.Services
@@ -17,7 +18,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
         public IList<Company> GetCompanies()
         {
             IList<Company> companies = new List<Company>();
-            var client = new RestClient("https://api.ledgerapp.example/");
+            var client = new RestClient(ApiConstants.ApiBaseUrl);
             var request = new RestRequest();
 
             request.AddHeader("Authorization", CurrentUser.IdToken);
@@ -38,7 +39,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             // Create a new completion source
             var tcs = new TaskCompletionSource<List<Company>>();
 
-            var client = new RestClient("https://api.ledgerapp.example/");
+            var client = new RestClient(ApiConstants.ApiBaseUrl);
             var request = new RestRequest();
 
             request.AddHeader("Authorization", CurrentUser.IdToken);

@@ -3,6 +3,7 @@ using System.Linq;
 using RestSharp;
 using Newtonsoft;
 using Newtonsoft.Json;
+using WELTADOR.Valrovel.Apps.Droid.Constants;
 using WELTADOR.Valrovel.Apps.Droid.Model;
 
 namespace WELTADOR.Valrovel.Apps.Droid.Services
@@ -16,7 +17,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
         public IList<Country> GetCompanies()
         {
             IList<Country> countries = new List<Country>();
-            var client = new RestClient("https://api.ledgerapp.example/");
+            var client = new RestClient(ApiConstants.ApiBaseUrl);
             var request = new RestRequest();
 
             request.AddHeader("Authorization", CurrentUser.IdToken);

@@ -1,3 +1,4 @@
+using WELTADOR.Valrovel.Apps.Droid.Constants;
 using WELTADOR.Valrovel.Apps.Droid.Model;
 using Newtonsoft.Json;
 using RestSharp;
@@ -16,7 +17,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
         public Task<List<DelegateSubscription>> GetDelegateSubscriptionsAsync()
         {
             var tcs = new TaskCompletionSource<List<DelegateSubscription>>();
-            var client = new RestClient("https://api.ledgerapp.example/");
+            var client = new RestClient(ApiConstants.ApiBaseUrl);
             var request = new RestRequest();
 
             request.AddHeader("Authorization", CurrentUser.IdToken);
@@ -52,7 +53,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
         public Task<Boolean> SetActiveSubscription(int subscriptionId)
         {
             var tcs = new TaskCompletionSource<bool>();
-            var client = new RestClient("https://api.ledgerapp.example/");
+            var client = new RestClient(ApiConstants.ApiBaseUrl);
             var request = new RestRequest();
 
             request.AddHeader("Authorization", CurrentUser.IdToken);

@@ -1,5 +1,6 @@
 namespace WELTADOR.Valrovel.Apps.Droid.Services
 {
+    using Droid.Constants;
     using Droid.Model;
     using Newtonsoft.Json;
     using System.Collections.Generic;
@@ -15,7 +16,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
         public IList<Label> GetLabels()
         {
             IList<Label> columns = new List<Label>();
-            var client = new RestClient("https://api.accounting.example/");
+            var client = new RestClient(ApiConstants.ApiBaseUrl);
             var request = new RestRequest();
             request.AddHeader("Authorization", CurrentUser.IdToken);
             request.Resource = "api/label";
@@ -35,7 +36,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
         {
             var tcs = new TaskCompletionSource<List<Label>>();
 
-            var client = new RestClient("https://api.accounting.example/");
+            var client = new RestClient(ApiConstants.ApiBaseUrl);
             var request = new RestRequest();
             request.AddHeader("Authorization", CurrentUser.IdToken);
             request.Resource = "api/label";

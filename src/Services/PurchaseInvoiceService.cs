@@ -1,6 +1,7 @@
 namespace WELTADOR.Valrovel.Apps.Droid.Services
 {
     using System;
+    using Droid.Constants;
     using Droid.Model;
     using Newtonsoft.Json;
     using RestSharp;
@@ -35,7 +36,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             upload.InvoiceNumber = invoiceNumber;
             upload.Amount = amount;
             Console.WriteLine("PurchaseInvoiceUpload constructed");
-            var client = new RestClient("https://api.accounting.example/");
+            var client = new RestClient(ApiConstants.ApiBaseUrl);
             Console.WriteLine("RestClient constructed");
 
             var request = CreateUploadRequest(upload);
@@ -84,7 +85,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             upload.InvoiceNumber = invoiceNumber;
             upload.Amount = amount;
             Console.WriteLine("PurchaseInvoiceUpload constructed");
-            var client = new RestClient("https://api.accounting.example/");
+            var client = new RestClient(ApiConstants.ApiBaseUrl);
             Console.WriteLine("RestClient constructed");
 
             var request = CreateUploadRequest(upload);
