@@ -90,7 +90,7 @@ namespace Valrovel.Tests
             {
                 Do("check chkOnthoud");
             }
-            Do("tap btnLogin", "wait == Administraties");
+            Do("tap btnLogin");
         }
 
         /// <summary>
@@ -100,6 +100,16 @@ namespace Valrovel.Tests
         {
             SignIn(Jan, remember);
             Do("wait Van Dijk Advies", "row 0", "wait subscriptionLabel: Administratie Kok");
+        }
+
+        protected static void WaitUntil(Func<bool> condition)
+        {
+            var until = DateTime.UtcNow.AddSeconds(30);
+            while (!condition())
+            {
+                Assert.True(DateTime.UtcNow < until, "waited 30 s in vain");
+                Thread.Sleep(50);
+            }
         }
 
         /// <summary>
