@@ -118,7 +118,7 @@ namespace Valrovel.Tests
         protected void TapRow(string text)
         {
             Do("wait " + text);
-            var row = Phone.Screen().Split('\n').First(l => l.StartsWith("  ") && l.Contains(": " + text));
+            var row = Phone.Screen().Split('\n').First(l => l.StartsWith("  ") && l.TrimEnd().EndsWith(": " + text));
             Do("row " + row.Trim().Split(':')[0]);
         }
 

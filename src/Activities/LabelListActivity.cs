@@ -67,14 +67,20 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                 {
                     var t = ProgressDialog.Show(this, "Even geduld...", "Btw tarieven ophalen", true);
 
-                    // The continuation runs in the background, and the result intent below is
-                    // built and returned without waiting for it.
+                    // The continuation runs in the background; the label goes back from it, once
+                    // the rate has been looked up and the dialog hidden.
                     new TaxRateService().GetTaxRatesAsync().ContinueWith(r =>
                         {
                             _taxRates = r.Result.OrderBy(u => u.Description).ToList();
 
                             SelectTaxRate(label.TaxRateId.Value);
+                            RunOnUiThread(() =>
+                            {
+                                t.Hide();
+                                ReturnLabel(label);
+                            });
                         });
+                    return;
                 }
                 else
                 {
@@ -82,6 +88,11 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                 }
             }
 
+            ReturnLabel(label);
+        }
+
+        private void ReturnLabel(Label label)
+        {
             Intent intent = new Intent();
 
             // The caller receives only the label's name under the "label" key; the full label
