@@ -39,8 +39,6 @@ namespace Android.App
         internal View Content;
         internal readonly Menu OptionsMenu = new Menu();
 
-        public Intent Intent { get; internal set; }
-
         public Context BaseContext
         {
             get { return this; }

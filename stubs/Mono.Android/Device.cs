@@ -108,7 +108,6 @@ namespace Android
                 }
                 var activity = (Activity)Activator.CreateInstance(intent.ComponentType);
                 activity.Phone = this;
-                activity.Intent = intent;
                 if (requestCode >= 0)
                 {
                     activity.Caller = caller;

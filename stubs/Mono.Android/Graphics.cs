@@ -170,10 +170,5 @@ namespace Android.Net
         {
             return new Uri(file.Path);
         }
-
-        public override string ToString()
-        {
-            return "file://" + Path;
-        }
     }
 }
