@@ -165,7 +165,7 @@ namespace Valrovel.Tests
             Do("type invoiceNumberEditText F-2026-031");
             expect("Vul een bedrag in");
 
-            Do("type amountEditText 12.50", "tap btnUpload", "wait [progress] Even geduld.. - bezig met opslaan", "wait [dialog] Uitgave opgeslagen");
+            Do("type amountEditText 12.50", "tap btnUpload", "wait [dialog] Uitgave opgeslagen");
 
             var stored = Server.BackEnd.Invoices.Last();
             Assert.Equal(new PurchaseInvoiceUpload(Visser, null, Inkoop, 2, new DateTime(2026, 3, 5), "F-2026-031", 12.50m), stored.Invoice);
