@@ -118,8 +118,7 @@ namespace Valrovel.Tests
         protected void TapRow(string text)
         {
             Do("wait " + text);
-            var row = Phone.Screen().Split('\n').First(l => l.StartsWith("  ") && l.TrimEnd().EndsWith(": " + text));
-            Do("row " + row.Trim().Split(':')[0]);
+            Do("row " + Array.IndexOf(Rows(), text));
         }
 
         protected string[] Rows()
