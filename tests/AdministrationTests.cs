@@ -53,6 +53,29 @@ namespace Valrovel.Tests
             Assert.True(Phone.Closed);
         }
 
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ARefusedSessionAsksWhetherToCloseTheApp(bool onActivation)
+        {
+            if (onActivation)
+            {
+                SignIn(Jan);
+                Do("wait Van Dijk Advies");
+                ExpireSession();
+                Do("row 0");
+            }
+            else
+            {
+                OpenPurchase();
+                ExpireSession();
+                Do("menu Wijzig administratie");
+            }
+
+            Do("wait [dialog] Valrovel - Wilt u de app afsluiten?", "press Annuleren");
+            Assert.IsType<SubscriptionsListActivity>(Assert.Single(Phone.Stack));
+        }
+
         [Fact]
         public void ChangeAdministrationReturnsToTheList()
         {

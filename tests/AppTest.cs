@@ -102,6 +102,14 @@ namespace Valrovel.Tests
             Do("wait Van Dijk Advies", "row 0", "wait subscriptionLabel: Administratie Kok");
         }
 
+        /// <summary>
+        /// From now on the back end refuses the session: the app holds a token it does not accept.
+        /// </summary>
+        protected static void ExpireSession()
+        {
+            CurrentUser.IdToken = "verlopen";
+        }
+
         protected static void WaitUntil(Func<bool> condition)
         {
             var until = DateTime.UtcNow.AddSeconds(30);

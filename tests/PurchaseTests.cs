@@ -1,3 +1,4 @@
+using System.Globalization;
 using Valrovel.Api;
 using WELTADOR.Valrovel.Apps.Droid.Activities;
 using WELTADOR.Valrovel.Apps.Droid.Constants;
@@ -110,6 +111,7 @@ namespace Valrovel.Tests
         [Theory]
         [InlineData(null, "Inkoop,Inkoop binnen de EU,Inkoop buiten de EU,Kantoorkosten")]
         [InlineData("Drukkerij Visser", "Inkoop,Inkoop binnen de EU,Inkoop buiten de EU,Kantoorkosten")]
+        [InlineData("Bakkerij de Boer", "Inkoop,Inkoop binnen de EU,Inkoop buiten de EU,Kantoorkosten")]
         [InlineData("Brouwerij Peeters", "Inkoop binnen de EU")]
         [InlineData("Acme Software Inc", "Inkoop buiten de EU")]
         public void LabelsFollowTheContactsCountry(string contact, string labels)
@@ -147,6 +149,20 @@ namespace Valrovel.Tests
             Assert.IsType<AddPurchaseActivity>(Assert.Single(Phone.Stack));
         }
 
+        [Theory]
+        [InlineData(2)]
+        [InlineData(3)]
+        [InlineData(4)]
+        public void ARefusedSessionEndsEachListWithTheSessionAlert(int row)
+        {
+            ChooseContact("Drukkerij Visser");
+            ExpireSession();
+
+            Do("row " + row, "wait [dialog] Valrovel - Sessie verlopen", "press Ok");
+
+            Assert.IsType<AddPurchaseActivity>(Assert.Single(Phone.Stack));
+        }
+
         [Fact]
         public void SavingChecksEachFieldInOrderThenUploadsByCompanyId()
         {
@@ -177,10 +193,13 @@ namespace Valrovel.Tests
             Assert.Contains("invoiceNumberEditText: (Factuurnummer)", screen);
         }
 
-        [Fact]
-        public void ATypedContactIsUploadedByNameWithTheLabelsRate()
+        [Theory]
+        [InlineData("nl-NL", "12,50")]
+        [InlineData("en-US", "12.50")]
+        public void ATypedContactIsUploadedByNameWithTheLabelsRate(string culture, string amount)
         {
-            Fill(() => TypeContact("Nieuwe Leverancier"), "Kantoorkosten", null, "12,50");
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
+            Fill(() => TypeContact("Nieuwe Leverancier"), "Kantoorkosten", null, amount);
             Assert.Contains("btwTarief: 21% hoog", Phone.Screen());
 
             Do("tap btnUpload", "wait [dialog] Uitgave opgeslagen");

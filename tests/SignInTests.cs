@@ -67,7 +67,7 @@ namespace Valrovel.Tests
             }
             else
             {
-                WaitUntil(() => Preference("idToken") == null);
+                WaitUntil(() => Preference("idToken") == null && !Phone.Screen().Contains("[progress]"));
                 Do("wait txtEmail");
                 Assert.IsType<LoginActivity>(Assert.Single(Phone.Stack));
             }

@@ -363,8 +363,8 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
 
                 decimal amount;
                 if (
-                    !decimal.TryParse(FindViewById<EditText>(Resource.Id.amountEditText).Text.Replace('.', ','),
-                        out amount))
+                    !decimal.TryParse(FindViewById<EditText>(Resource.Id.amountEditText).Text.Replace(',', '.'),
+                        System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out amount))
                 {
                     AlertDialogCreator("Vul een bedrag in").Show();
                     return;
@@ -386,12 +386,12 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                             if (!r.IsFaulted && r.IsCompleted)
                             {
                                 ResetState();
-                                progressDialog.Hide();
+                                progressDialog.Dismiss();
                                 AlertDialogCreator("Uitgave opgeslagen").Show();
                             }
                             else
                             {
-                                progressDialog.Hide();
+                                progressDialog.Dismiss();
                                 AlertDialogCreator("Oeps, er is iets foutgegaan").Show();
                             }
 
@@ -406,12 +406,12 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                         if (!r.IsFaulted && r.IsCompleted)
                         {
                             ResetState();
-                            progressDialog.Hide();
+                            progressDialog.Dismiss();
                             AlertDialogCreator("Uitgave opgeslagen").Show();
                         }
                         else
                         {
-                            progressDialog.Hide();
+                            progressDialog.Dismiss();
                             AlertDialogCreator("Oeps, er is iets foutgegaan").Show();
                         }
 

@@ -38,7 +38,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
             searchCertification.Click += (sender, e) =>
             {
                 _companyName = FindViewById<TextView>(Resource.Id.searchCompanyEditText).Text;
-                if (!string.IsNullOrEmpty(_companyName) || !string.IsNullOrWhiteSpace(_companyName))
+                if (!string.IsNullOrEmpty(_companyName) && !string.IsNullOrWhiteSpace(_companyName))
                 {
                     UploadConstant.Company = new Company { Name = _companyName};
                     Intent returnIntent = new Intent();
@@ -79,11 +79,11 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                         {
                             _listAdapter = new CompanyAdapter(this, _companies.ToArray());
                             ListView.Adapter = _listAdapter;
-                            progressDialog.Hide();
+                            progressDialog.Dismiss();
                         }
                         else
                         {
-                            progressDialog.Hide();
+                            progressDialog.Dismiss();
                         }
 
                     });
@@ -92,7 +92,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                 {
                     RunOnUiThread(() =>
                     {
-                        progressDialog.Hide();
+                        progressDialog.Dismiss();
                         DoExit();
                     });
                 }

@@ -68,15 +68,26 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                     var t = ProgressDialog.Show(this, "Even geduld...", "Btw tarieven ophalen", true);
 
                     // The continuation runs in the background; the label goes back from it, once
-                    // the rate has been looked up and the dialog hidden.
+                    // the rate has been looked up and the dialog dismissed. A failed fetch ends
+                    // with the session-expired dialog from the base DoExit.
                     new TaxRateService().GetTaxRatesAsync().ContinueWith(r =>
                         {
+                            if (r.Exception != null)
+                            {
+                                RunOnUiThread(() =>
+                                {
+                                    t.Dismiss();
+                                    DoExit();
+                                });
+                                return;
+                            }
+
                             _taxRates = r.Result.OrderBy(u => u.Description).ToList();
 
                             SelectTaxRate(label.TaxRateId.Value);
                             RunOnUiThread(() =>
                             {
-                                t.Hide();
+                                t.Dismiss();
                                 ReturnLabel(label);
                             });
                         });
@@ -106,7 +117,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
 
         private void GetLabels()
         {
-            // The dialog stays up until the continuation hides it on the UI thread, on both
+            // The dialog stays up until the continuation dismisses it on the UI thread, on both
             // success and failure.
             var progressDialog = ProgressDialog.Show(this, "Even geduld...", "Labels ophalen", true);
 
@@ -126,9 +137,9 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                     {
                         if (UploadConstant.Company.Id != Guid.Empty)
                         {
-                            // Country Id 154 gets the same category-2 set as a contact whose Id is
-                            // Guid.Empty.
-                            if (UploadConstant.Company.Country.Id == 154)
+                            // Country Id 154, or no country at all, gets the same category-2 set
+                            // as a contact whose Id is Guid.Empty.
+                            if (UploadConstant.Company.Country == null || UploadConstant.Company.Country.Id == 154)
                             {
                                 _labels = t.Result.Where(l => l.LabelCategoryId == 2).ToList();
                             }
@@ -167,12 +178,12 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                             this.ListView.Adapter = _listAdapter;
                             _listAdapter.NotifyDataSetChanged();
 
-                            progressDialog.Hide();
+                            progressDialog.Dismiss();
                         }
                         else
                         {
                             _listAdapter.NotifyDataSetChanged();
-                            progressDialog.Hide();
+                            progressDialog.Dismiss();
                         }
                     });
                 }
@@ -180,7 +191,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                 {
                     RunOnUiThread(() =>
                     {
-                        progressDialog.Hide();
+                        progressDialog.Dismiss();
                         DoExit();
                     });
                 }

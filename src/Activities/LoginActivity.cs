@@ -126,7 +126,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
         {
             if (_progressDialog != null)
             {
-                _progressDialog.Hide();
+                _progressDialog.Dismiss();
             }
 
             var intent = new Intent(this, typeof(SubscriptionsListActivity));
@@ -151,7 +151,9 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
 
                 try
                 {
-                    client.ExecuteAsync(request, response =>
+                    // The response arrives on a background thread; the dialog and the next screen
+                    // are handled on the UI thread.
+                    client.ExecuteAsync(request, response => RunOnUiThread(() =>
                     {
                         if (response.StatusCode == System.Net.HttpStatusCode.OK)
                         {
@@ -162,13 +164,13 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                         {
                             Console.WriteLine("Autologin unauthorized...");
                             ClearAccessToken();
-                            _progressDialog.Hide();
+                            _progressDialog.Dismiss();
                         }
-                    });
+                    }));
                 }
                 catch (Exception ex)
                 {
-                    _progressDialog.Hide();
+                    _progressDialog.Dismiss();
                     Console.WriteLine(ex.Message);
                     AlertDialogCreator("autologin mislukt: " + ex.Message).Show();
                 }
@@ -203,7 +205,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                 {
                     if (_progressDialog != null)
                     {
-                        _progressDialog.Hide();
+                        _progressDialog.Dismiss();
                     }
                     AlertDialogCreator(error.Message).Show();
                 }

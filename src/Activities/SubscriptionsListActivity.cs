@@ -51,9 +51,14 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
             var ss = new DelegateSubscriptionService();
 
             // The name is recorded and navigation starts only after the activation task has
-            // completed.
+            // completed successfully; a failed activation asks whether to close the app.
             ss.SetActiveSubscription(_delegateSubscriptions[position].Id).ContinueWith(t =>
             {
+                if (t.Exception != null)
+                {
+                    RunOnUiThread(() => DoExit());
+                    return;
+                }
                 CurrentUser.Subscription = _delegateSubscriptions[position].CompanyName;
                 Navigate();
             });
@@ -68,8 +73,8 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
         }
 
         /// <summary>
-        /// This private DoExit hides the base one inside this class. Back and failed fetches here
-        /// ask whether to close the app instead of reporting an expired session.
+        /// This private DoExit hides the base one inside this class. Back, failed fetches and
+        /// failed activations here ask whether to close the app instead of reporting an expired session.
         /// </summary>
         private void DoExit()
         {
@@ -120,20 +125,25 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                                 this.ListView.Adapter = _subscriptionAdapter;
                                 _subscriptionAdapter.NotifyDataSetChanged();
 
-                                t.Hide();
+                                t.Dismiss();
                             }
                             else
                             {
                                 _subscriptionAdapter.NotifyDataSetChanged();
-                                t.Hide();
+                                t.Dismiss();
                             }
                         });
                     }
                 }
                 else
                 {
-                    // On a failed fetch the user is asked whether to close the app.
-                    RunOnUiThread(() => DoExit());
+                    // On a failed fetch the progress dialog is dismissed and the user is asked
+                    // whether to close the app.
+                    RunOnUiThread(() =>
+                    {
+                        t.Dismiss();
+                        DoExit();
+                    });
                 }
             });
         }

@@ -75,7 +75,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
 
             taxRateService.GetTaxRatesAsync().ContinueWith(r =>
             {
-                // On a faulted fetch the dialog is hidden and the session-expired dialog is shown
+                // On a faulted fetch the dialog is dismissed and the session-expired dialog is shown
                 // instead.
                 if (r.Exception == null)
                 {
@@ -146,12 +146,12 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                             this.ListView.Adapter = _listAdapter;
                             _listAdapter.NotifyDataSetChanged();
 
-                            t.Hide();
+                            t.Dismiss();
                         }
                         else
                         {
                             _listAdapter.NotifyDataSetChanged();
-                            t.Hide();
+                            t.Dismiss();
                         }
                     });
                 }
@@ -159,7 +159,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                 {
                     RunOnUiThread(() =>
                     {
-                        t.Hide();
+                        t.Dismiss();
                         DoExit();
                     });
                 }

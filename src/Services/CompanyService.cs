@@ -48,13 +48,13 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             // execute the request
             client.ExecuteAsync(request, r =>
             {
-                if (r.ResponseStatus == ResponseStatus.Completed)
+                if (r.ResponseStatus == ResponseStatus.Completed && r.StatusCode == System.Net.HttpStatusCode.OK)
                 {
                     tcs.SetResult(JsonConvert.DeserializeObject<List<Company>>(r.Content));
                 }
                 else
                 {
-                    tcs.SetException(r.ErrorException);
+                    tcs.SetException(r.ErrorException ?? new System.Exception("Unexpected status code: " + (int)r.StatusCode));
                 }
             });
 

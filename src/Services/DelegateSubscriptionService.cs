@@ -32,13 +32,13 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
                     {
                         tcs.SetException(r.ErrorException);
                     }
-                    else if ((int)r.StatusCode != 500) // 500 is Internal Server error
+                    else if (r.StatusCode == System.Net.HttpStatusCode.OK)
                     {
                         tcs.SetResult(JsonConvert.DeserializeObject<List<DelegateSubscription>>(r.Content));
                     }
                     else
                     {
-                        tcs.SetException(new JsonException("Internal Server error"));
+                        tcs.SetException(new JsonException("Unexpected status code: " + (int)r.StatusCode));
                     }
                 }
                 else

@@ -53,7 +53,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
                 }
                 else
                 {
-                    tcs.SetException(r.ErrorException);
+                    tcs.SetException(r.ErrorException ?? new Exception("Unexpected status code: " + (int)r.StatusCode));
                     upload = null;
                 }
             });
@@ -102,7 +102,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
                 }
                 else
                 {
-                    tcs.SetException(r.ErrorException);
+                    tcs.SetException(r.ErrorException ?? new Exception("Unexpected status code: " + (int)r.StatusCode));
                     upload = null;
                 }
             });

@@ -194,12 +194,19 @@ namespace Android.App
 
         public void Show()
         {
+            Owner.Phone.CheckUiThread();
             Owner.Phone.ShowDialog(this);
         }
 
         public void Hide()
         {
+            Owner.Phone.CheckUiThread();
             Owner.Phone.CloseDialog(this);
+        }
+
+        public void Dismiss()
+        {
+            Hide();
         }
 
         internal abstract string Describe();

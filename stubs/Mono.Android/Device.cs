@@ -3,7 +3,8 @@
  * starts an app's MainLauncher activity with a data folder, keeps the activity stack, the open
  * dialogs and a pending camera request, builds views from the app's layout files, and takes a
  * user's actions: typing, taps, list rows, menu items, back, dialog buttons, dates and pictures.
- * Every lifecycle call, user action and RunOnUiThread action runs under one UI lock. It runs in
+ * Every lifecycle call, user action and RunOnUiThread action runs under one UI lock, and a dialog
+ * shown or hidden by a thread without it throws, as Android does off its UI thread. It runs in
  * Dutch (nl-NL), as the phone of a Dutch bookkeeping client does.
  */
 using System;
@@ -84,6 +85,18 @@ namespace Android
             lock (_ui)
             {
                 action();
+            }
+        }
+
+        /// <summary>
+        /// Throws when the calling thread does not hold the UI lock, as Android does when a view is
+        /// touched off its UI thread.
+        /// </summary>
+        internal void CheckUiThread()
+        {
+            if (!System.Threading.Monitor.IsEntered(_ui))
+            {
+                throw new InvalidOperationException("Only the original thread that created a view hierarchy can touch its views.");
             }
         }
 
