@@ -83,7 +83,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
             Intent chooserIntent = Intent.CreateChooser(captureIntent, "Kies Bron");
             chooserIntent.PutExtras(galleryIntent);
 
-            StartActivityForResult(chooserIntent, 0);
+            StartActivityForResult(chooserIntent, RequestCodeConstants.CameraIntent);
         }
         protected void OnListItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
@@ -106,13 +106,13 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                     dateDialog.Show();
                     break;
                 case 2:
-                    StartActivityForResult(typeof(CompanyListActivity), 3);
+                    StartActivityForResult(typeof(CompanyListActivity), RequestCodeConstants.ContactPickerIntent);
                     break;
                 case 3:
-                    StartActivityForResult(typeof(LabelListActivity), 4);
+                    StartActivityForResult(typeof(LabelListActivity), RequestCodeConstants.LabelPickerIntent);
                     break;
                 case 4:
-                    StartActivityForResult(typeof(TaxRateActivity), 5);
+                    StartActivityForResult(typeof(TaxRateActivity), RequestCodeConstants.TaxRatePickerIntent);
                     break;
             }
         }
@@ -134,7 +134,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
             }
             switch (requestCode)
             {
-                case 0:
+                case RequestCodeConstants.CameraIntent:
                     bool isCamera;
                     if (data == null)
                         isCamera = true;
@@ -156,12 +156,12 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
 
 
                     break;
-                case 2:
+                case RequestCodeConstants.FilePickerIntent:
                     _items[0].Image = MediaStore.Images.Media.GetBitmap(ContentResolver, data.Data);
                     _listView.Adapter = new AddPurchaseMenuAdapter(this, _items);
                     break;
-                case 3:
-                    _items[2].Subtitle = data.GetStringExtra("contact"); ;
+                case RequestCodeConstants.ContactPickerIntent:
+                    _items[2].Subtitle = data.GetStringExtra("contact");
                     _listView.Adapter = new AddPurchaseMenuAdapter(this, _items);
                     if (UploadConstant.Company != null)
                     {
@@ -170,8 +170,8 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                             _expence.CompanyName = data.GetStringExtra("contact");
                     }
                     break;
-                case 4:
-                    _items[3].Subtitle = data.GetStringExtra("label"); ;
+                case RequestCodeConstants.LabelPickerIntent:
+                    _items[3].Subtitle = data.GetStringExtra("label");
                     _listView.Adapter = new AddPurchaseMenuAdapter(this, _items);
                     _expence.LabelId = UploadConstant.Label.Id;
                     if (UploadConstant.TaxRate != null)
@@ -184,7 +184,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                         }
                     }
                     break;
-                case 5:
+                case RequestCodeConstants.TaxRatePickerIntent:
                     _items[4].Subtitle = data.GetStringExtra("taxrate");
                     _listView.Adapter = new AddPurchaseMenuAdapter(this, _items);
                     _expence.TaxRateId = UploadConstant.TaxRate.Id;
@@ -272,7 +272,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
             _file = new File(_dir, String.Format("uitgave_{0}.jpg", Guid.NewGuid()));
             Console.WriteLine(_file.Path);
             intent.PutExtra(MediaStore.ExtraOutput, Uri.FromFile(_file));
-            StartActivityForResult(intent, 0);
+            StartActivityForResult(intent, RequestCodeConstants.CameraIntent);
         }
 
         private void DoExit()
