@@ -145,8 +145,8 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                 var client = new RestClient(ApiConstants.ApiBaseUrl);
                 var request = new RestRequest();
                 request.AddHeader("Authorization", CurrentUser.IdToken);
-                request.Resource = "api/authorization";
-                request.Timeout = 60000;
+                request.Resource = ApiConstants.ApiAuthorizationControllerUrl;
+                request.Timeout = ApiConstants.DefaultRequestTimeOut;
                 request.Method = Method.GET;
 
                 try

@@ -22,8 +22,8 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             var request = new RestRequest();
 
             request.AddHeader("Authorization", CurrentUser.IdToken);
-            request.Resource = "api/company";
-            request.Timeout = 60000; // A minute timeout.
+            request.Resource = ApiConstants.ApiCompanyControllerUrl;
+            request.Timeout = ApiConstants.DefaultRequestTimeOut; // A minute timeout.
             // execute the request
             IRestResponse response = client.Execute(request);
             
@@ -43,8 +43,8 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             var request = new RestRequest();
 
             request.AddHeader("Authorization", CurrentUser.IdToken);
-            request.Resource = "api/company";
-            request.Timeout = 60000; // A minute timeout.
+            request.Resource = ApiConstants.ApiCompanyControllerUrl;
+            request.Timeout = ApiConstants.DefaultRequestTimeOut; // A minute timeout.
             // execute the request
             client.ExecuteAsync(request, r =>
             {

@@ -21,8 +21,8 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             var request = new RestRequest();
 
             request.AddHeader("Authorization", CurrentUser.IdToken);
-            request.Resource = "api/country";
-            request.Timeout = 60000; // A minute timeout.
+            request.Resource = ApiConstants.ApiCountryControllerUrl;
+            request.Timeout = ApiConstants.DefaultRequestTimeOut; // A minute timeout.
             // execute the request
             IRestResponse response = client.Execute(request);
             

@@ -21,8 +21,8 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             var request = new RestRequest();
 
             request.AddHeader("Authorization", CurrentUser.IdToken);
-            request.Resource = "api/delegatesubscription";
-            request.Timeout = 60000; // A minute timeout.
+            request.Resource = ApiConstants.ApiDelegateSubscriptionUrl;
+            request.Timeout = ApiConstants.DefaultRequestTimeOut; // A minute timeout.
 
             client.ExecuteAsync(request, r =>
             {
@@ -57,8 +57,8 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             var request = new RestRequest();
 
             request.AddHeader("Authorization", CurrentUser.IdToken);
-            request.Resource = "api/delegatesubscription";
-            request.Timeout = 60000; // A minute timeout.
+            request.Resource = ApiConstants.ApiDelegateSubscriptionUrl;
+            request.Timeout = ApiConstants.DefaultRequestTimeOut; // A minute timeout.
             request.Method = Method.POST;
             request.RequestFormat = DataFormat.Json;
             request.AddBody(new ChangeSubscriptionMessage() { Id = subscriptionId });

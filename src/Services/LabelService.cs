@@ -19,8 +19,8 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             var client = new RestClient(ApiConstants.ApiBaseUrl);
             var request = new RestRequest();
             request.AddHeader("Authorization", CurrentUser.IdToken);
-            request.Resource = "api/label";
-            request.Timeout = 60000;
+            request.Resource = ApiConstants.ApiLabelControllerUrl;
+            request.Timeout = ApiConstants.DefaultRequestTimeOut;
 
             var response = client.Execute(request);
 
@@ -39,8 +39,8 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             var client = new RestClient(ApiConstants.ApiBaseUrl);
             var request = new RestRequest();
             request.AddHeader("Authorization", CurrentUser.IdToken);
-            request.Resource = "api/label";
-            request.Timeout = 60000;
+            request.Resource = ApiConstants.ApiLabelControllerUrl;
+            request.Timeout = ApiConstants.DefaultRequestTimeOut;
 
             client.ExecuteAsync(request, (r) =>
             {

@@ -121,9 +121,9 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             Console.WriteLine("RestRequest constructed");
             request.AddHeader("Authorization", CurrentUser.IdToken);
             Console.WriteLine("header added");
-            request.Resource = "api/purchaseinvoice";
+            request.Resource = ApiConstants.ApiPurchaseInvoiceControllerUrl;
             Console.WriteLine("resource added");
-            request.Timeout = 60000;
+            request.Timeout = ApiConstants.DefaultRequestTimeOut;
             Console.WriteLine("timeout added");
             request.RequestFormat = DataFormat.Json;
             Console.WriteLine("format added");
