@@ -217,7 +217,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
             ISharedPreferencesEditor editor = prefs.Edit();
             editor.Remove("idToken");
             editor.Commit();
-            var client = new Auth0Client("YOUR_AUTH0_DOMAIN", "YOUR_AUTH0_CLIENT_ID", "YOUR_AUTH0_CLIENT_SECRET");
+            var client = new Auth0Client(Auth0Constants.Domain, Auth0Constants.ClientId, Auth0Constants.ClientSecret);
             client.Logout();
             StartActivity(typeof(LoginActivity));
             Finish();

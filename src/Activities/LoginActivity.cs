@@ -244,10 +244,10 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
             var facturationButton = FindViewById<Button>(Resource.Id.btnLogin);
 
             StyleBoekhoudLoginButton(facturationButton);
-            StyleSocialButton(facebook, "facebook");
-            StyleSocialButton(googleplus, "google-oauth2");
-            StyleSocialButton(linkedin, "linkedin");
-            StyleSocialButton(microsoft, "windowslive");
+            StyleSocialButton(facebook, Auth0Constants.FacebookConnection);
+            StyleSocialButton(googleplus, Auth0Constants.GoogleConnection);
+            StyleSocialButton(linkedin, Auth0Constants.LinkedInConnection);
+            StyleSocialButton(microsoft, Auth0Constants.WindowsLiveConnection);
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Constants
         public const string FacebookConnection = "facebook";
         public const string TwitterConnection = "twitter";
         public const string GoogleConnection = "google-oauth2";
-        public const string LinkedIdConnection = "linkedin";
+        public const string LinkedInConnection = "linkedin";
         public const string WindowsLiveConnection = "windowslive";
     }
 }
