@@ -29,7 +29,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
     {
         private File _dir;
         private Uri outputFileUri;
-        private Expense _expence;
+        private Expense _expense;
         private File _file;
         private TextView _taxRateValueLabel;
         private List<MenuItem> _items = new List<MenuItem>
@@ -46,7 +46,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
-            _expence = new Expense();
+            _expense = new Expense();
             SetContentView(Resource.Layout.AddPurchaseActivity);
            
 
@@ -100,7 +100,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                             _items[1].Subtitle = dateEventArgs.Date.ToString("d");
                             _listView.Adapter = new AddPurchaseMenuAdapter(this, _items);
                         });
-                        _expence.InvoiceDate = dateEventArgs.Date;
+                        _expense.InvoiceDate = dateEventArgs.Date;
                     }, DateTime.Now.Year, DateTime.Now.Month - 1, DateTime.Now.Day);
 
                     dateDialog.Show();
@@ -165,29 +165,29 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                     _listView.Adapter = new AddPurchaseMenuAdapter(this, _items);
                     if (UploadConstant.Company != null)
                     {
-                        _expence.CompanyId = UploadConstant.Company.Id;
+                        _expense.CompanyId = UploadConstant.Company.Id;
                         if (UploadConstant.Company.Id == Guid.Empty)
-                            _expence.CompanyName = data.GetStringExtra("contact");
+                            _expense.CompanyName = data.GetStringExtra("contact");
                     }
                     break;
                 case RequestCodeConstants.LabelPickerIntent:
                     _items[3].Subtitle = data.GetStringExtra("label");
                     _listView.Adapter = new AddPurchaseMenuAdapter(this, _items);
-                    _expence.LabelId = UploadConstant.Label.Id;
+                    _expense.LabelId = UploadConstant.Label.Id;
                     if (UploadConstant.TaxRate != null)
                     {
                         _taxRateValueLabel = FindViewById<TextView>(Resource.Id.btwTarief);
                         if (_taxRateValueLabel != null)
                         {
                             _taxRateValueLabel.Text = UploadConstant.TaxRate.Description;
-                            _expence.TaxRateId = UploadConstant.TaxRate.Id;
+                            _expense.TaxRateId = UploadConstant.TaxRate.Id;
                         }
                     }
                     break;
                 case RequestCodeConstants.TaxRatePickerIntent:
                     _items[4].Subtitle = data.GetStringExtra("taxrate");
                     _listView.Adapter = new AddPurchaseMenuAdapter(this, _items);
-                    _expence.TaxRateId = UploadConstant.TaxRate.Id;
+                    _expense.TaxRateId = UploadConstant.TaxRate.Id;
                     break;
             }
         }
@@ -296,7 +296,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
 
         private void ResetState()
         {
-            _expence = new Expense();
+            _expense = new Expense();
             UploadConstant.Company = null;
             UploadConstant.Label = null;
             UploadConstant.TaxRate = null;
@@ -332,22 +332,22 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                 AlertDialogCreator("maak een foto of selecteer een betaande foto").Show();
                 return;
             }
-            if (_expence.InvoiceDate == null)
+            if (_expense.InvoiceDate == null)
             {
                 AlertDialogCreator("Selecteer een datum").Show();
                 return;
             }
-            if (_expence.CompanyId == null && string.IsNullOrEmpty(_expence.CompanyName))
+            if (_expense.CompanyId == null && string.IsNullOrEmpty(_expense.CompanyName))
             {
                 AlertDialogCreator("Selecteer een contact").Show();
                 return;
             }
-            if (_expence.LabelId == null)
+            if (_expense.LabelId == null)
             {
                 AlertDialogCreator("Selecteer een label").Show();
                 return;
             }
-            if (_expence.TaxRateId == null)
+            if (_expense.TaxRateId == null)
             {
                 AlertDialogCreator("Selecteer een BTW tarief").Show();
                 return;
@@ -358,7 +358,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                     AlertDialogCreator("Vul een factuurnummer in").Show();
                     return;
                 }
-                _expence.InvoiceNumber = FindViewById<EditText>(Resource.Id.invoiceNumberEditText).Text;
+                _expense.InvoiceNumber = FindViewById<EditText>(Resource.Id.invoiceNumberEditText).Text;
             
 
                 decimal amount;
@@ -369,18 +369,18 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                     AlertDialogCreator("Vul een bedrag in").Show();
                     return;
                 }
-                _expence.Amount = amount;
+                _expense.Amount = amount;
 
-            if (_expence.CompanyId == new Guid())
+            if (_expense.CompanyId == new Guid())
                 isCompanyNameUploaded = true;
             Console.WriteLine("Fields validated, save expense");
             ProgressDialog progressDialog = ProgressDialog.Show(this, "Even geduld..", "bezig met opslaan");
             PurchaseInvoiceService service = new PurchaseInvoiceService();
             if (!isCompanyNameUploaded)
             {
-                if (_expence.CompanyId != null)
-                    service.UploadPurchaseInvoiceAsync(_expence.InvoiceDate.Value, _expence.CompanyId.Value,
-                        _expence.LabelId.Value, _expence.TaxRateId.Value, _expence.InvoiceNumber, _expence.Amount,
+                if (_expense.CompanyId != null)
+                    service.UploadPurchaseInvoiceAsync(_expense.InvoiceDate.Value, _expense.CompanyId.Value,
+                        _expense.LabelId.Value, _expense.TaxRateId.Value, _expense.InvoiceNumber, _expense.Amount,
                         ToByteArray(_items[0].Image)).ContinueWith((r) => RunOnUiThread(() =>
                         {
                             if (!r.IsFaulted && r.IsCompleted)
@@ -399,8 +399,8 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
             }
             else
             {
-                service.UploadPurchaseInvoiceAsync(_expence.InvoiceDate.Value, _expence.CompanyName,
-                    _expence.LabelId.Value, _expence.TaxRateId.Value, _expence.InvoiceNumber, _expence.Amount,
+                service.UploadPurchaseInvoiceAsync(_expense.InvoiceDate.Value, _expense.CompanyName,
+                    _expense.LabelId.Value, _expense.TaxRateId.Value, _expense.InvoiceNumber, _expense.Amount,
                     ToByteArray(_items[0].Image)).ContinueWith((r) => RunOnUiThread(() =>
                     {
                         if (!r.IsFaulted && r.IsCompleted)

@@ -31,11 +31,11 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
             GetCompanies();
             _listView.ItemClick += OnListItemClick;
 
-            var searchCertification = FindViewById<Button>(Resource.Id.searchCompanyButton);
-            searchCertification.TextSize = 40;
-            searchCertification.Typeface = Typefaces.Get(BaseContext, "Fonts/FontAwesome.ttf");
-            searchCertification.SetTextColor(ColorConstants.Blue);
-            searchCertification.Click += (sender, e) =>
+            var searchCompanyButton = FindViewById<Button>(Resource.Id.searchCompanyButton);
+            searchCompanyButton.TextSize = 40;
+            searchCompanyButton.Typeface = Typefaces.Get(BaseContext, "Fonts/FontAwesome.ttf");
+            searchCompanyButton.SetTextColor(ColorConstants.Blue);
+            searchCompanyButton.Click += (sender, e) =>
             {
                 _companyName = FindViewById<TextView>(Resource.Id.searchCompanyEditText).Text;
                 if (!string.IsNullOrEmpty(_companyName) && !string.IsNullOrWhiteSpace(_companyName))

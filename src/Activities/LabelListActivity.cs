@@ -65,7 +65,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                 // description and then searched for the label's rate id.
                 if (UploadConstant.TaxRate == null)
                 {
-                    var t = ProgressDialog.Show(this, "Even geduld...", "Btw tarieven ophalen", true);
+                    var progressDialog = ProgressDialog.Show(this, "Even geduld...", "Btw tarieven ophalen", true);
 
                     // The continuation runs in the background; the label goes back from it, once
                     // the rate has been looked up and the dialog dismissed. A failed fetch ends
@@ -76,7 +76,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                             {
                                 RunOnUiThread(() =>
                                 {
-                                    t.Dismiss();
+                                    progressDialog.Dismiss();
                                     DoExit();
                                 });
                                 return;
@@ -87,7 +87,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                             SelectTaxRate(label.TaxRateId.Value);
                             RunOnUiThread(() =>
                             {
-                                t.Dismiss();
+                                progressDialog.Dismiss();
                                 ReturnLabel(label);
                             });
                         });

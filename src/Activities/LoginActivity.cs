@@ -241,9 +241,9 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
             var googleplus = FindViewById<Button>(Resource.Id.btnGoogle);
             var linkedin = FindViewById<Button>(Resource.Id.btnLinkedIn);
             var microsoft = FindViewById<Button>(Resource.Id.btnWindowsLive);
-            var facturationButton = FindViewById<Button>(Resource.Id.btnLogin);
+            var loginButton = FindViewById<Button>(Resource.Id.btnLogin);
 
-            StyleBoekhoudLoginButton(facturationButton);
+            StyleBoekhoudLoginButton(loginButton);
             StyleSocialButton(facebook, Auth0Constants.FacebookConnection);
             StyleSocialButton(googleplus, Auth0Constants.GoogleConnection);
             StyleSocialButton(linkedin, Auth0Constants.LinkedInConnection);

@@ -48,11 +48,11 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
 
         protected override void OnListItemClick(ListView l, View v, int position, long id)
         {
-            var ss = new DelegateSubscriptionService();
+            var service = new DelegateSubscriptionService();
 
             // The name is recorded and navigation starts only after the activation task has
             // completed successfully; a failed activation asks whether to close the app.
-            ss.SetActiveSubscription(_delegateSubscriptions[position].Id).ContinueWith(t =>
+            service.SetActiveSubscription(_delegateSubscriptions[position].Id).ContinueWith(t =>
             {
                 if (t.Exception != null)
                 {
@@ -96,11 +96,11 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
 
         private void GetSubscriptions()
         {
-            var t = ProgressDialog.Show(this, "Even geduld...", "Administraties ophalen", true);
+            var progressDialog = ProgressDialog.Show(this, "Even geduld...", "Administraties ophalen", true);
 
-            var ss = new DelegateSubscriptionService();
+            var service = new DelegateSubscriptionService();
 
-            ss.GetDelegateSubscriptionsAsync().ContinueWith(r =>
+            service.GetDelegateSubscriptionsAsync().ContinueWith(r =>
             {
                 if (r.Exception == null)
                 {
@@ -125,12 +125,12 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                                 this.ListView.Adapter = _subscriptionAdapter;
                                 _subscriptionAdapter.NotifyDataSetChanged();
 
-                                t.Dismiss();
+                                progressDialog.Dismiss();
                             }
                             else
                             {
                                 _subscriptionAdapter.NotifyDataSetChanged();
-                                t.Dismiss();
+                                progressDialog.Dismiss();
                             }
                         });
                     }
@@ -141,7 +141,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                     // whether to close the app.
                     RunOnUiThread(() =>
                     {
-                        t.Dismiss();
+                        progressDialog.Dismiss();
                         DoExit();
                     });
                 }

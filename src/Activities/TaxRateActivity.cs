@@ -63,12 +63,12 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
 
         private void GetTaxRates()
         {
-            var t = ProgressDialog.Show(this, "Even geduld...", "Btw Tarieven ophalen", true);
+            var progressDialog = ProgressDialog.Show(this, "Even geduld...", "Btw Tarieven ophalen", true);
 
             var taxRateService = new TaxRateService();
 
             // The country is read once, before the fetch, and is null when no contact is chosen.
-            var c = UploadConstant.Company != null ? UploadConstant.Company.Country : null;
+            var country = UploadConstant.Company != null ? UploadConstant.Company.Country : null;
 
             // Rate country codes are compared with this code ignoring case, so "nl" also matches.
             const string NetherlandsCode = "NL";
@@ -89,13 +89,13 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                         // DisplayForEUCompany true and code NL or BE.
                         if (UploadConstant.Company.Id != Guid.Empty)
                         {
-                            if (c != null)
+                            if (country != null)
                             {
-                                if (c.IsEUCountry)
+                                if (country.IsEUCountry)
                                 {
                                     // The Netherlands is recognised by the country's name,
                                     // compared without case, not by its IsoCode.
-                                    if (c.Name.Equals("Nederland", StringComparison.OrdinalIgnoreCase))
+                                    if (country.Name.Equals("Nederland", StringComparison.OrdinalIgnoreCase))
                                     {
                                         _taxRates = r.Result.Where(i => i.CountryCode.Equals(NetherlandsCode, StringComparison.OrdinalIgnoreCase)).ToList();
                                     }
@@ -103,13 +103,13 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                                     {
                                         // Company contacts see the rates of both NL and their own
                                         // country, limited to those flagged for EU companies.
-                                        _taxRates = r.Result.Where(i => i.EU && i.DisplayForEUCompany && (i.CountryCode.Equals(NetherlandsCode, StringComparison.OrdinalIgnoreCase) || i.CountryCode.Equals(c.IsoCode, StringComparison.OrdinalIgnoreCase))).ToList();
+                                        _taxRates = r.Result.Where(i => i.EU && i.DisplayForEUCompany && (i.CountryCode.Equals(NetherlandsCode, StringComparison.OrdinalIgnoreCase) || i.CountryCode.Equals(country.IsoCode, StringComparison.OrdinalIgnoreCase))).ToList();
                                     }
                                     else
                                     {
                                         // Consumer contacts get the same two countries, limited to
                                         // those flagged for EU consumers.
-                                        _taxRates = r.Result.Where(i => i.EU && i.DisplayForEUConsumer && (i.CountryCode.Equals(NetherlandsCode, StringComparison.OrdinalIgnoreCase) || i.CountryCode.Equals(c.IsoCode, StringComparison.OrdinalIgnoreCase))).ToList();
+                                        _taxRates = r.Result.Where(i => i.EU && i.DisplayForEUConsumer && (i.CountryCode.Equals(NetherlandsCode, StringComparison.OrdinalIgnoreCase) || i.CountryCode.Equals(country.IsoCode, StringComparison.OrdinalIgnoreCase))).ToList();
                                     }
                                 }
                                 else
@@ -146,12 +146,12 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                             this.ListView.Adapter = _listAdapter;
                             _listAdapter.NotifyDataSetChanged();
 
-                            t.Dismiss();
+                            progressDialog.Dismiss();
                         }
                         else
                         {
                             _listAdapter.NotifyDataSetChanged();
-                            t.Dismiss();
+                            progressDialog.Dismiss();
                         }
                     });
                 }
@@ -159,7 +159,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                 {
                     RunOnUiThread(() =>
                     {
-                        t.Dismiss();
+                        progressDialog.Dismiss();
                         DoExit();
                     });
                 }

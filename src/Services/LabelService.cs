@@ -15,7 +15,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
     {
         public IList<Label> GetLabels()
         {
-            IList<Label> columns = new List<Label>();
+            IList<Label> labels = new List<Label>();
             var client = new RestClient(ApiConstants.ApiBaseUrl);
             var request = new RestRequest();
             request.AddHeader("Authorization", CurrentUser.IdToken);
@@ -26,10 +26,10 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
 
             if (response.StatusCode == System.Net.HttpStatusCode.OK)
             {
-                columns = JsonConvert.DeserializeObject<List<Label>>(response.Content);
+                labels = JsonConvert.DeserializeObject<List<Label>>(response.Content);
             }
 
-            return columns.OrderBy(l => l.Name).ToList();
+            return labels.OrderBy(l => l.Name).ToList();
         }
 
         public Task<List<Label>> GetLabelsAsync()

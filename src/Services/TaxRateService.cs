@@ -15,7 +15,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
     {
         public IList<TaxRate> GetTaxRates()
         {
-            IList<TaxRate> columns = new List<TaxRate>();
+            IList<TaxRate> taxRates = new List<TaxRate>();
             var client = new RestClient(ApiConstants.ApiBaseUrl);
             var request = new RestRequest();
             request.AddHeader("Authorization", CurrentUser.IdToken);
@@ -26,10 +26,10 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
 
             if (response.StatusCode == System.Net.HttpStatusCode.OK)
             {
-                columns = JsonConvert.DeserializeObject<List<TaxRate>>(response.Content);
+                taxRates = JsonConvert.DeserializeObject<List<TaxRate>>(response.Content);
             }
 
-            return columns.OrderBy(t => t.Description).ToList();
+            return taxRates.OrderBy(t => t.Description).ToList();
         }
 
         public Task<List<TaxRate>> GetTaxRatesAsync()
