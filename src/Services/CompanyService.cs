@@ -27,7 +27,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             // execute the request
             IRestResponse response = client.Execute(request);
             
-            if ((int)response.StatusCode == 200)
+            if (response.StatusCode == System.Net.HttpStatusCode.OK)
             {
                 companies = JsonConvert.DeserializeObject<List<Company>>(response.Content);
             }

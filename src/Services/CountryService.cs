@@ -26,7 +26,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             // execute the request
             IRestResponse response = client.Execute(request);
             
-            if ((int)response.StatusCode == 200)
+            if (response.StatusCode == System.Net.HttpStatusCode.OK)
             {
                 countries = JsonConvert.DeserializeObject<List<Country>>(response.Content);
             }

@@ -65,7 +65,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
             client.ExecuteAsync(request, r =>
             {
                 Console.WriteLine("Response received");
-                if ((int)r.StatusCode == 201)
+                if (r.StatusCode == System.Net.HttpStatusCode.Created)
                 {
                     Console.WriteLine("Changed active subscription to: {0}", r.Content);
                     tcs.SetResult(true);
