@@ -371,7 +371,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
                 }
                 _expense.Amount = amount;
 
-            if (_expense.CompanyId == new Guid())
+            if (_expense.CompanyId == Guid.Empty)
                 isCompanyNameUploaded = true;
             Console.WriteLine("Fields validated, save expense");
             ProgressDialog progressDialog = ProgressDialog.Show(this, "Even geduld..", "bezig met opslaan");
@@ -441,12 +441,10 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
 
         public static byte[] ToByteArray(Bitmap image)
         {
-            Bitmap bm = image;
             MemoryStream stream = new MemoryStream();
-            bm.Compress(Bitmap.CompressFormat.Jpeg, 100, stream);
+            image.Compress(Bitmap.CompressFormat.Jpeg, 100, stream);
 
-            byte[] byteArray = stream.ToArray();
-            return byteArray;
+            return stream.ToArray();
         }
     }
 

@@ -38,11 +38,10 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
             searchCompanyButton.Click += (sender, e) =>
             {
                 _companyName = FindViewById<TextView>(Resource.Id.searchCompanyEditText).Text;
-                if (!string.IsNullOrEmpty(_companyName) && !string.IsNullOrWhiteSpace(_companyName))
+                if (!string.IsNullOrWhiteSpace(_companyName))
                 {
                     UploadConstant.Company = new Company { Name = _companyName};
-                    Intent returnIntent = new Intent();
-                    SetResult(Result.Ok, returnIntent.PutExtra("contact", _companyName));
+                    SetResult(Result.Ok, new Intent().PutExtra("contact", _companyName));
                     Finish();
                 }
                 else
@@ -55,11 +54,9 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
         }
         protected void OnListItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            var snt = _companies.ToArray();
-            var c = snt[e.Position];
-            UploadConstant.Company = c;
-            Intent returnIntent = new Intent();
-            SetResult(Result.Ok, returnIntent.PutExtra("contact", c.Name));
+            var company = _companies[e.Position];
+            UploadConstant.Company = company;
+            SetResult(Result.Ok, new Intent().PutExtra("contact", company.Name));
             Finish();
         }
 

@@ -54,7 +54,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
         {
             // The position matches _labels because the adapter was built from a snapshot of this
             // same list.
-            var label = _labels.ToArray()[position];
+            var label = _labels[position];
 
             UploadConstant.Label = label;
 
@@ -104,11 +104,9 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
 
         private void ReturnLabel(Label label)
         {
-            Intent intent = new Intent();
-
             // The caller receives only the label's name under the "label" key; the full label
             // travels through UploadConstant.Label.
-            Intent data = intent.PutExtra("label", label.Name);
+            Intent data = new Intent().PutExtra("label", label.Name);
 
             SetResult(Result.Ok, data);
 

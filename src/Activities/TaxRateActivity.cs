@@ -47,15 +47,13 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
 
         protected override void OnListItemClick(ListView l, View v, int position, long id)
         {
-            var taxRate = _taxRates.ToArray()[position];
+            var taxRate = _taxRates[position];
 
             // The full rate is shared through UploadConstant; the caller gets only its Description
             // under the "taxrate" key.
             UploadConstant.TaxRate = taxRate;
 
-            Intent intent = new Intent();
-
-            Intent data = intent.PutExtra("taxrate", taxRate.Description);
+            Intent data = new Intent().PutExtra("taxrate", taxRate.Description);
             SetResult(Result.Ok, data);
 
             this.Finish();

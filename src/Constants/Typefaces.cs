@@ -37,14 +37,8 @@ namespace WELTADOR.Valrovel.Apps.Droid.Constants
                         return null;
                     }
                 }
-                if (cache.TryGetValue(assetPath, out tf))
-                {
-                    return tf;
-                }
-                else
-                {
-                    return tf;
-                }
+                cache.TryGetValue(assetPath, out tf);
+                return tf;
             }
         }
     }
