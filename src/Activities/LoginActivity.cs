@@ -34,7 +34,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
         }
 
         /// <summary>
-        /// The boekhoud styling service.
+        /// Signs in with the email and password fields when the login button is clicked.
         /// </summary>
         /// <param name="button">Button.</param>
         private void StyleBoekhoudLoginButton(Button button)
@@ -64,10 +64,10 @@ namespace WELTADOR.Valrovel.Apps.Droid.Activities
         /// <param name="loginstring">Login string</param>
         private void StyleSocialButton(Button button, string loginstring)
         {
-            var font = Droid.Constants.Typefaces.Get(this.BaseContext, "Fonts/FontAwesome.ttf");
+            var font = Typefaces.Get(this.BaseContext, "Fonts/FontAwesome.ttf");
             button.TextSize = 60f;
             button.Typeface = font;
-            button.SetTextColor(Droid.Constants.ColorConstants.Blue);
+            button.SetTextColor(ColorConstants.Blue);
 
             button.Click += delegate
             {
