@@ -20,7 +20,7 @@ namespace Valrovel.Tests
         {
             CurrentUser.IdToken = "auth0|mijn.valrovel.nl|" + Jan;
 
-            Assert.Equal(Data("countries", "Name"), new CountryService().GetCompanies().Select(c => c.Name));
+            Assert.Equal(Data("countries", "Name"), new CountryService().GetCountries().Select(c => c.Name));
             var companies = new CompanyService().GetCompanies();
             Assert.Equal(Data("companies", "Name"), companies.Select(c => c.Name));
             Assert.Equal(154, companies.Single(c => c.Name == "Drukkerij Visser").Country.Id);
@@ -33,7 +33,7 @@ namespace Valrovel.Tests
         {
             CurrentUser.IdToken = "verlopen";
 
-            Assert.Empty(new CountryService().GetCompanies());
+            Assert.Empty(new CountryService().GetCountries());
             Assert.Empty(new CompanyService().GetCompanies());
             Assert.Empty(new LabelService().GetLabels());
             Assert.Empty(new TaxRateService().GetTaxRates());

@@ -14,7 +14,7 @@ namespace WELTADOR.Valrovel.Apps.Droid.Services
         {
         }
 
-        public IList<Country> GetCompanies()
+        public IList<Country> GetCountries()
         {
             IList<Country> countries = new List<Country>();
             var client = new RestClient(ApiConstants.ApiBaseUrl);
